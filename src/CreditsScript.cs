@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// Builds the credits label at runtime from the parsed XML text.
+/// </summary>
+public class CreditsScript : MonoBehaviour 
+{
+	void Start()
+	{
+		// Runs first so that XmlParser data is present before the text is read.
+		DataManager.Wake();
+		GameObject creditsTextObject = new GameObject("CreditsGameObject");
+		creditsTextObject.AddComponent<GUIText>();
+		creditsTextObject.AddComponent<AdjustFontSize>();
+		creditsTextObject.GetComponent<AdjustFontSize>().SetFontSize(17);
+		creditsTextObject.GetComponent<GUIText>().text = XmlParser.GetInstance.m_sCreditsText; 
+		// GUIText positions are viewport fractions: 5% from the left, 75% up.
+		creditsTextObject.transform.position = new Vector3(0.05f, 0.75f);
+	}
+
+	void Update()
+	{
+		// Touche back du tel
+		if(Input.GetKeyDown(KeyCode.Escape))
+		{
+			GameObject buttonBack = GameObject.Find("Button_Back");
+			buttonBack.SendMessage("ButtonAction", SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the base behavior unchanged.
+/// </summary>
+public class GameModeArcade : GameMode
+{
+}

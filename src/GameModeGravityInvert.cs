@@ -1,0 +1,54 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Pieces rise instead of fall: the speed is negative, so misses and nearest are tested at the top.
+/// </summary>
+public class GameModeGravityInvert : GameMode
+{
+    protected override void Initialize()
+    {
+
+        m_fTimeLeft = 20;
+
+        m_bInvertGravity = true;
+
+
+        m_tParticleManager = gameObject.GetComponent<ParticleManager>();
+
+        // Takes the background manager from this object, not from the object named GameManager.
+        m_tGameBkgManager = gameObject.GetComponent<GameBackgroundManager>();
+
+        m_iCurrentCollumn = 0;
+
+        // Negative speed makes pieces rise.
+        GameMode.m_fFallingSpeed = -1.5f;
+
+        m_iSpawnedCrittersQty = 0;
+
+        m_tTimeText = GameObject.Find("TimeText");
+
+        for (int fCollumn = 0; fCollumn < 10; ++fCollumn)
+        {
+            for (int fRow = 0; fRow < 8; ++fRow)
+            {
+                int iIndex = fCollumn * 8 + fRow;
+
+                m_pCrittersArray[iIndex] = 0;
+
+            }
+        }
+    }
+
+    protected override void UpdateFallingSpeed()
+    {
+        // The same curve as the base mode with its sign flipped, so its size grows the same way.
+        GameMode.m_fFallingSpeed =
+                -(1.5f * m_fDifficultyMultiplyer +
+                (m_iSpawnedCrittersQty / 40.0f + Mathf.Sin(m_iSpawnedCrittersQty / 6.0f) * 0.6f) * m_fDifficultyMultiplyer);
+
+        GameManager.SetFallingSpeed(GameMode.m_fFallingSpeed);
+    }
+
+
+}

@@ -1,0 +1,140 @@
+using UnityEngine;
+
+/// <summary>
+/// Score table for the current mode: sets the title and background colour, loads the scores, and
+/// builds five rank rows from a template.
+/// </summary>
+public class ScoresScript : MonoBehaviour
+{
+	void Start()
+	{
+		m_tCamBkgManager = GameObject.Find ("CameraBackgroundManager");
+
+		// Set the background color and score text
+		m_tScoreText = GameObject.Find ("GameModeText");
+		switch (GameManager.s_iSetGameMode) 
+		{
+		case GameManager.EGameMode.EGameMode_Arcade:
+			m_tScoreText.GetComponent<GUIText>().text = "Arcade";
+			string szColor0 = "e84c3d";
+			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor0, SendMessageOptions.DontRequireReceiver);
+			break;
+			
+		case GameManager.EGameMode.EGameMode_InExtremis:
+			m_tScoreText.GetComponent<GUIText>().text = "In Extremis";
+			string szColor1 = "8f44ad";
+			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor1, SendMessageOptions.DontRequireReceiver);
+			break;
+			
+		case GameManager.EGameMode.EGameMode_Relax:
+			m_tScoreText.GetComponent<GUIText>().text = "Relax";
+			string szColor2 = "2c97dd";
+			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor2, SendMessageOptions.DontRequireReceiver);
+			break;
+			
+		case GameManager.EGameMode.EGameMode_TimeAttack:
+			m_tScoreText.GetComponent<GUIText>().text = "Time Attack";
+			string szColor3 = "1bbc9b";
+			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor3, SendMessageOptions.DontRequireReceiver);
+			break;
+			
+		case GameManager.EGameMode.EGameMode_GravityInvert:
+			m_tScoreText.GetComponent<GUIText>().text = "Gravity Invert";
+			string szColor4 = "34495e";
+			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor4, SendMessageOptions.DontRequireReceiver);
+			break;
+
+		case GameManager.EGameMode.EGameMode_ArcadeHard:
+			m_tScoreText.GetComponent<GUIText>().text = "Arcade +";
+			string szColor5 = "e84c3d";
+			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor5, SendMessageOptions.DontRequireReceiver);
+			break;
+
+		case GameManager.EGameMode.EGameMode_InExtremisHard:
+			m_tScoreText.GetComponent<GUIText>().text = "In Extremis +";
+			string szColor6 = "8f44ad";
+			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor6, SendMessageOptions.DontRequireReceiver);
+			break;
+			
+		case GameManager.EGameMode.EGameMode_RelaxHard:
+			m_tScoreText.GetComponent<GUIText>().text = "Relax +";
+			string szColor7 = "2c97dd";
+			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor7, SendMessageOptions.DontRequireReceiver);
+			break;
+			
+		case GameManager.EGameMode.EGameMode_TimeAttackHard:
+			m_tScoreText.GetComponent<GUIText>().text = "Time Attack +";
+			string szColor8 = "1bbc9b";
+			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor8, SendMessageOptions.DontRequireReceiver);
+			break;
+			
+		case GameManager.EGameMode.EGameMode_GravityInvertHard:
+			m_tScoreText.GetComponent<GUIText>().text = "Gravity Invert +";
+			string szColor9 = "34495e";
+			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor9, SendMessageOptions.DontRequireReceiver);
+			break;
+
+		// An unknown mode only logs an error; the title and colour stay as set in the scene.
+		default:
+			Debug.Log ("error : default score");
+			break;
+		}
+
+		// Scores must be loaded before UpdateGameObjectsTexts reads them below.
+		ScoresManager.LoadScores();
+
+
+		// Instantiate Template
+		GameObject tScoreTableTemplate = GameObject.Find ("RankTemplate");
+
+		// Each copy sits 0.08 units below the one before it and is labelled "1." to "5.". The row
+		// count 5 must match the array size.
+		for(int index = 0; index < 5; index++)
+		{
+			GameObject tGameObject = Instantiate (tScoreTableTemplate);
+			tGameObject.transform.Translate (0.0f, -0.08f*index, 0.0f);
+			string szString = (index+1) + ".";
+			tGameObject.name = szString;
+			tGameObject.GetComponent<GUIText>().text = szString;
+
+			m_tScoreTableGameObjects[index] = tGameObject;
+		}
+
+		// The template is destroyed after cloning so it does not show as an extra row; the clones
+		// keep its child texts.
+		Destroy (tScoreTableTemplate);
+
+		UpdateGameObjectsTexts ();
+	}
+	
+	// Update is called once per frame
+	void Update()
+	{
+		// if back button in android or ESC is pressed
+		if(Input.GetKeyDown(KeyCode.Escape))
+			GameObject.Find ("Button_Back").SendMessage("ButtonAction", SendMessageOptions.DontRequireReceiver);
+	}
+
+	/// <summary>
+	/// Any child not named NameTemplate is taken to be the points field.
+	/// </summary>
+	private void UpdateGameObjectsTexts()
+	{
+		for(int iIndex = 0; iIndex < 5; iIndex++)
+		{
+			Transform pChildGameObjects = m_tScoreTableGameObjects[iIndex].transform;
+			foreach(Transform child in pChildGameObjects)
+			{
+				if(child.name == "NameTemplate")
+					child.GetComponent<GUIText>().text = ScoresManager.GetScoreName (iIndex);
+				else
+					child.GetComponent<GUIText>().text = (ScoresManager.GetScorePoints (iIndex)) + " PTS";
+			}
+		}
+	}
+
+	private GameObject m_tScoreText;
+	private GameObject m_tCamBkgManager;
+
+	private GameObject[] m_tScoreTableGameObjects = new GameObject[5];
+}
