@@ -348,7 +348,7 @@ public class GameMode : MonoBehaviour
                                        
                                             // A bad critter fills a 2 by 2 block, so it can only
                                             // move if its right column exists too.
-                                            if(i < 7)
+                                            if(i % 8 < 7)
                                             {
                                                 // Only the left column of the block is moved;
                                                 // hitting its right column sends control to the next
@@ -356,8 +356,8 @@ public class GameMode : MonoBehaviour
                                                 if(m_tBkgCritterData[k].ContainsIndex(j + 1))
                                                 {
                                                 // Stops the move if the right column has something
-                                                // between the block and the target row.
-                                                for(int i2 = j + 1 - 8; i2 > i + 1; i2 -= 8)
+                                                // from the target row up to the block.
+                                                for(int i2 = j + 1 - 8; i2 >= i + 1; i2 -= 8)
                                                     {
                                                         if(m_pCrittersArray[i2] != 0)
                                                         {
