@@ -80,7 +80,7 @@ public class GameBackgroundManager : MonoBehaviour
 		}
 
 		int iIndex = iRow * DataManager.MAX_H_UNITS + iCollumn;
-		m_tGameMode.m_pCrittersArray[iIndex] = (int)eType;
+		m_tGameMode.m_pCrittersArray[iIndex] = (int)Critter.ECritterType.ECritterType_Perfect; // The pile's code for any one-cell critter.
 
 		AddBkgCritter(eType == Critter.ECritterType.ECritterType_Perfect ? m_tPerfectCritterTexture : m_tGoodCritterTexture,
 			new Vector3((iCollumn + 0.5f) * DataManager.s_fHorizontalUnit, (iRow + m_tGameMode.m_iBottomOffset + 0.5f) * DataManager.s_fVerticalUnit),

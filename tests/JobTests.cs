@@ -124,7 +124,7 @@ public class JobTests : GameTest
 
 		WaitForPiece(130.0f, 170.0f);
 		Tap((Piece.m_iFallCollumn + 0.5f) * 120.0f, 60.0f);
-		Assert.Equal(1, Filled(2));
+		Assert.Equal(2, Filled(1));
 		Assert.Equal("Score : 3", Text("ScoreText"));
 
 		WaitForPiece(250.0f, 400.0f);

@@ -61,7 +61,7 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
-	public void ABadFallsIntoAHoleAboveTheBottomRowUnlessItsRightColumnHoldsIt()
+	public void ABadFallsIntoAHoleAboveTheBottomRowUnlessItsRightColumnHoldsItAndAGoodFallsLikeAPerfect()
 	{
 		StartGame(0);
 		Spawn(2, Critter.ECritterType.ECritterType_Perfect, 8);
@@ -73,6 +73,11 @@ public class RuleTests : GameTest
 		Spawn(1, Critter.ECritterType.ECritterType_Bad);
 		Mode.ExplosionAtIndex(9);
 		Assert.Equal(new[] { 0, 0, 0, 1, 1, 1, 3, 3 }, Cells(2, 10, 18, 3, 11, 19, 26, 27));
+
+		Spawn(0, Critter.ECritterType.ECritterType_Perfect, 4);
+		Spawn(0, Critter.ECritterType.ECritterType_Good);
+		Mode.ExplosionAtIndex(1);
+		Assert.Equal(new[] { 1, 0, 0 }, Cells(0, 8, 16));
 	}
 
 	[Fact]
