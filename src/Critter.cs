@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A falling piece. The type codes are the values written into GameMode.m_pCrittersArray, where 0
-/// is an empty cell.
+/// is an empty cell; a good critter is written as 1, like any one-cell critter.
 /// </summary>
 public class Critter : MonoBehaviour
 {
