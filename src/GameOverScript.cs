@@ -14,6 +14,7 @@ public class GameOverScript : MonoBehaviour
 
 		m_tGameModeName = GameObject.Find ("GameModeNameText");
 		m_tBkgManager = GameObject.Find ("CameraBackgroundManager");
+		m_tBackButton = GameObject.Find ("Button_Back");
 		m_tSoundManager = GameObject.Find ("AudioSources").GetComponent<SoundManager> ();
 
 		m_tSoundManager.StopAllSounds ();
@@ -45,7 +46,7 @@ public class GameOverScript : MonoBehaviour
 			m_bPopUpIsActive = true;
 			// While the popup is up, the back button is hidden and every tagged button is
 			// deactivated, so only the popup takes input.
-			GameObject.Find ("Button_Back").SetActive(false);
+			m_tBackButton.SetActive(false);
 			
 			// Deactivate buttons
 			GameObject[] tButtons = GameObject.FindGameObjectsWithTag("Button");
@@ -78,11 +79,13 @@ public class GameOverScript : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Called when the popup closes; from then on Update re-enables the buttons and handles Escape.
+	/// Called when the popup closes: shows the back button again; from then on Update re-enables the
+	/// buttons and handles Escape.
 	/// </summary>
 	public void PopUpDeactivated()
 	{
 		m_bPopUpIsActive = false;
+		m_tBackButton.SetActive(true);
 	}
 	
 	/// <summary>
@@ -166,4 +169,5 @@ public class GameOverScript : MonoBehaviour
 	
 	private GameObject m_tGameModeName;
 	private GameObject m_tBkgManager;
+	private GameObject m_tBackButton;
 }

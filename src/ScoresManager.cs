@@ -112,12 +112,12 @@ public class ScoresManager
 				if(iCurrentLine < pTemporaryArray.Length)
 				{
 					string sCurrentLine = pTemporaryArray[iCurrentLine];
-					string[] sTemp = new string[2];
-					sTemp = sCurrentLine.Split(';');
-					m_tScoreTable[iCurrentLine].m_sName = sTemp[0];
+					// The score follows the last ';', so a name may hold ';' too.
+					int iSeparator = sCurrentLine.LastIndexOf(';');
+					m_tScoreTable[iCurrentLine].m_sName = sCurrentLine.Substring(0, iSeparator);
 					// Each line must be "name;score"; a line without ';' or a non-numeric score
 					// throws here.
-					m_tScoreTable[iCurrentLine].m_iScore = int.Parse(sTemp[1]);
+					m_tScoreTable[iCurrentLine].m_iScore = int.Parse(sCurrentLine.Substring(iSeparator + 1));
 				}
 				else
 				{

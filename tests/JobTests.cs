@@ -263,11 +263,11 @@ public class JobTests : GameTest
 		Assert.Equal("GameOver", Level);
 
 		Tap("NameZone");
-		Run("type ABCDEFGHIJKLM");
-		Assert.Equal("ABCDEFGHIJ", Text("NameText"));
+		Run("type AB;CDEFGHIJKLM");
+		Assert.Equal("AB;CDEFGHI", Text("NameText"));
 		Tap("PopUpValide");
 		Assert.Equal("Scores", Level);
-		Assert.StartsWith("ABCDEFGHIJ;2\n", File.ReadAllText(Path.Combine(m_sDataPath, "Scores_Relax")));
+		Assert.StartsWith("AB;CDEFGHI;2\n", File.ReadAllText(Path.Combine(m_sDataPath, "Scores_Relax")));
 
 		Tap("Button_Back");
 		Tap("Button_Play");
@@ -276,7 +276,12 @@ public class JobTests : GameTest
 		Perfect();
 		TapBeside();
 		Run("wait 0.1");
-		Assert.Equal("ABCDEFGHIJ", Text("NameText"));
+		Assert.Equal("AB;CDEFGHI", Text("NameText"));
+
+		// Once the popup closes, the back button is back and Escape works.
+		Find("GameOverScript").GetComponent<GameOverScript>().PopUpDeactivated();
+		Run("key Escape");
+		Assert.Equal("GameModeChoice", Level);
 	}
 
 	[Fact]
