@@ -307,14 +307,13 @@ public class GameModeChoiceScript : MonoBehaviour {
 				m_tPanel.index = GameManager.s_iGameModeQty*2-1;	
 			}
 			
-			// Arcade uses e84c33 here but e84c3d in Start.
-			string colString = "e84c33";
+			string colString = "e84c3d";
 			// Cases go to 9, so GameModeQty above 5 leaves some indices with no label or lock
 			// change.
 			switch (m_tPanel.index){
 				case 0 :
 					m_tGameModeName.GetComponent<GUIText>().text = "ARCADE";
-					colString = "e84c33";
+					colString = "e84c3d";
 					GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_Arcade;
 
 					m_tStartAction.SetLock(false);
@@ -352,7 +351,7 @@ public class GameModeChoiceScript : MonoBehaviour {
 
 				case 5:
 						m_tGameModeName.GetComponent<GUIText>().text = "ARCADE +";
-						colString = "e84c33";
+						colString = "e84c3d";
 						GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_ArcadeHard;
 
 						if (HardModeUnlockManager.s_bArcadeHardModeUnlocked)

@@ -28,8 +28,8 @@ public class LimitZoneScript : MonoBehaviour {
 		// Runs from 1 down to 0 across a cycle, then jumps back: with defaults, scale 1.5x to 1x
 		// every 0.1 s.
 		float fScale = (Mathf.Cos(m_fTimeSpan * Mathf.PI / m_fCycle)+1.0f)/2.0f;
-		// X and Z are forced to 1 and 0 whatever they were before.
-		Vector3 tScale = new Vector3(1f, m_fOriginalScaleY * (1f+(fScale*m_fMaxYScaleOver)));
+		// X and Z keep their scale.
+		Vector3 tScale = new Vector3(transform.localScale.x, m_fOriginalScaleY * (1f+(fScale*m_fMaxYScaleOver)), transform.localScale.z);
 		transform.localScale = tScale;
 
 
