@@ -39,7 +39,7 @@ public class GameMode : MonoBehaviour
     /// <summary>
     /// Cell values are critter type codes, 0 meaning empty; 80 = 10 rows * 8 columns.
     /// </summary>
-    public int[] m_pCrittersArray = new int[80];       
+    public int[] m_pCrittersArray = new int[DataManager.TOTAL_UNITS];       
     
     public ParticleManager m_tParticleManager;
 
@@ -163,11 +163,11 @@ public class GameMode : MonoBehaviour
 
         m_iSpawnedCrittersQty = 0;
 
-        for (int fCollumn = 0; fCollumn < 10; ++fCollumn)
+        for (int iRow = 0; iRow < DataManager.MAX_V_UNITS; ++iRow)
         {
-            for (int fRow = 0; fRow < 8; ++fRow)
+            for (int iCollumn = 0; iCollumn < DataManager.MAX_H_UNITS; ++iCollumn)
             {
-                int iIndex = fCollumn * 8 + fRow;
+                int iIndex = iRow * DataManager.MAX_H_UNITS + iCollumn;
 
                 m_pCrittersArray[iIndex] = 0;
 
@@ -189,15 +189,15 @@ public class GameMode : MonoBehaviour
         for(int i = -1; i < 2; ++i)
         {
             // Keeps the column inside 0..7 so the blast does not wrap onto the next row.
-            if((i + iIndex % 8) < 8 && (i + iIndex % 8) >= 0)
+            if((i + iIndex % DataManager.MAX_H_UNITS) < DataManager.MAX_H_UNITS && (i + iIndex % DataManager.MAX_H_UNITS) >= 0)
             {
                 for(int j = -1; j < 2; ++j)
                 {
                     // This test uses the row of iIndex, not the final cell, so at the edge columns
                     // the corner cells are already kept out by the column check.
-                    if((j * 8 + iIndex) < 80 && (j * 8 + iIndex) >= 0)
+                    if((j * DataManager.MAX_H_UNITS + iIndex) < DataManager.TOTAL_UNITS && (j * DataManager.MAX_H_UNITS + iIndex) >= 0)
                     {
-                        auxExplosionVector.Add(iIndex + i + j * 8);
+                        auxExplosionVector.Add(iIndex + i + j * DataManager.MAX_H_UNITS);
                     }
                 }
             }
@@ -225,10 +225,10 @@ public class GameMode : MonoBehaviour
     {
         List<int> auxVector = new List<int>();
 
-        for(int i = 0; i < 8; ++i)
+        for(int i = 0; i < DataManager.MAX_H_UNITS; ++i)
         {
             auxVector.Add(i);
-            auxVector.Add( i + 8);
+            auxVector.Add( i + DataManager.MAX_H_UNITS);
         }
 
         for(int i = 0; i < m_tBkgCritterData.Count; ++i)
@@ -254,7 +254,7 @@ public class GameMode : MonoBehaviour
             m_pCrittersArray[i] = m_pCrittersArray[i + 16];
         }
 
-        for(int i = 64; i < 80; ++i)
+        for(int i = 64; i < DataManager.TOTAL_UNITS; ++i)
             {
                 m_pCrittersArray[i] = 0;
             }
@@ -311,7 +311,7 @@ public class GameMode : MonoBehaviour
                 {
                     bool bFoundCritter = false;
 
-                    for(int j = i + 8; j < 80; j += 8)
+                    for(int j = i + DataManager.MAX_H_UNITS; j < DataManager.TOTAL_UNITS; j += DataManager.MAX_H_UNITS)
                     {
                         if(bFoundCritter)
                             break;
@@ -333,11 +333,11 @@ public class GameMode : MonoBehaviour
                                             
                                             m_pCrittersArray[j] = 0;
                                             // A perfect critter fills one cell.
-                                            m_pCrittersArray[i] = 1;
+                                            m_pCrittersArray[i] = (int)Critter.ECritterType.ECritterType_Perfect;
 
                                             // Rows to drop, e.g. from cell 26 to cell 10 is (26 -
                                             // 10) / 8 = 2.
-                                            int iDeltaIndex  = (j - i) / 8; 
+                                            int iDeltaIndex  = (j - i) / DataManager.MAX_H_UNITS; 
                                             m_tBkgCritterData[k].Translate(iDeltaIndex);
 
                                             bFoundCritter = true;
@@ -348,7 +348,7 @@ public class GameMode : MonoBehaviour
                                        
                                             // A bad critter fills a 2 by 2 block, so it can only
                                             // move if its right column exists too.
-                                            if(i % 8 < 7)
+                                            if(i % DataManager.MAX_H_UNITS < 7)
                                             {
                                                 // Only the left column of the block is moved;
                                                 // hitting its right column sends control to the next
@@ -357,7 +357,7 @@ public class GameMode : MonoBehaviour
                                                 {
                                                 // Stops the move if the right column has something
                                                 // from the target row up to the block.
-                                                for(int i2 = j + 1 - 8; i2 >= i + 1; i2 -= 8)
+                                                for(int i2 = j + 1 - DataManager.MAX_H_UNITS; i2 >= i + 1; i2 -= DataManager.MAX_H_UNITS)
                                                     {
                                                         if(m_pCrittersArray[i2] != 0)
                                                         {
@@ -371,17 +371,15 @@ public class GameMode : MonoBehaviour
 
                                                     m_pCrittersArray[j] = 0;
                                                     m_pCrittersArray[j + 1] = 0;
-                                                    m_pCrittersArray[8 + j] = 0;
-                                                    m_pCrittersArray[8 + j + 1] = 0;
+                                                    m_pCrittersArray[DataManager.MAX_H_UNITS + j] = 0;
+                                                    m_pCrittersArray[DataManager.MAX_H_UNITS + j + 1] = 0;
 
-                                                    // Code 3 is written into all four target cells as
-                                                    // the bad critter type.
-                                                    m_pCrittersArray[i] = 3;
-                                                    m_pCrittersArray[i + 1] = 3;
-                                                    m_pCrittersArray[8 + i] = 3;
-                                                    m_pCrittersArray[8 + i + 1] = 3;
+                                                    m_pCrittersArray[i] = (int)Critter.ECritterType.ECritterType_Bad;
+                                                    m_pCrittersArray[i + 1] = (int)Critter.ECritterType.ECritterType_Bad;
+                                                    m_pCrittersArray[DataManager.MAX_H_UNITS + i] = (int)Critter.ECritterType.ECritterType_Bad;
+                                                    m_pCrittersArray[DataManager.MAX_H_UNITS + i + 1] = (int)Critter.ECritterType.ECritterType_Bad;
 
-                                                    iDeltaIndex  = (j - i) / 8;
+                                                    iDeltaIndex  = (j - i) / DataManager.MAX_H_UNITS;
                                                     m_tBkgCritterData[k].Translate(iDeltaIndex);
 
                                                     bFoundCritter = true;

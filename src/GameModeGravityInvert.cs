@@ -28,11 +28,11 @@ public class GameModeGravityInvert : GameMode
 
         m_tTimeText = GameObject.Find("TimeText");
 
-        for (int fCollumn = 0; fCollumn < 10; ++fCollumn)
+        for (int iRow = 0; iRow < DataManager.MAX_V_UNITS; ++iRow)
         {
-            for (int fRow = 0; fRow < 8; ++fRow)
+            for (int iCollumn = 0; iCollumn < DataManager.MAX_H_UNITS; ++iCollumn)
             {
-                int iIndex = fCollumn * 8 + fRow;
+                int iIndex = iRow * DataManager.MAX_H_UNITS + iCollumn;
 
                 m_pCrittersArray[iIndex] = 0;
 

@@ -31,11 +31,11 @@ public class GameModeInExtremis : GameMode
         m_tTapZone.transform.localScale = new Vector3(1.2f, DataManager.s_fVerticalUnit * 4.0f, 0.0f);
         m_tTapZone.transform.position = new Vector3(0.5f, 0.055f, 0.0f);
 
-        for (int fCollumn = 0; fCollumn < 10; ++fCollumn)
+        for (int iRow = 0; iRow < DataManager.MAX_V_UNITS; ++iRow)
         {
-            for (int fRow = 0; fRow < 8; ++fRow)
+            for (int iCollumn = 0; iCollumn < DataManager.MAX_H_UNITS; ++iCollumn)
             {
-                int iIndex = fCollumn * 8 + fRow;
+                int iIndex = iRow * DataManager.MAX_H_UNITS + iCollumn;
 
                 m_pCrittersArray[iIndex] = 0;
 

@@ -38,7 +38,7 @@ public class GameModeTimeAttack : GameMode
 			{
 				// Row-major index into the 10x8 grid: row i, column j maps to i*8+j, so row 9
 				// column 7 gives 79, the last of 80 cells.
-				int iIndex = i * 8 + j;
+				int iIndex = i * DataManager.MAX_H_UNITS + j;
 				m_pCrittersArray[iIndex] = 0;			
 			}
 		}

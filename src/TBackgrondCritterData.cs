@@ -61,7 +61,7 @@ public class TBackgrondCritterData
 		m_tCritterGameObject.transform.Translate(tNewTranslate);
 		for(int index=0; index<m_tAssignedIndexes.Count; index++)
 		{
-			m_tAssignedIndexes[index] = (int) m_tAssignedIndexes[index] - (iTranslation*8); // Critters change 8 by level by level
+			m_tAssignedIndexes[index] = (int) m_tAssignedIndexes[index] - (iTranslation*DataManager.MAX_H_UNITS);
 		}
 	}
 }
