@@ -29,13 +29,13 @@ public class GameManager : MonoBehaviour
     public static int s_iGameModeQty = 5;
 
     //score private var
-    private static int m_iScore;
+    private static int s_iScore;
 
     //game mode public var
     public static EGameMode s_iSetGameMode;
 
     //falling speed
-    private static float m_fFallingSpeed;
+    private static float s_fFallingSpeed;
 
     //limit height in floats
     public static float s_fLimitHeight;
@@ -164,10 +164,10 @@ public class GameManager : MonoBehaviour
     void Start()
     {
         s_bGameOver = false;
-        m_iScore = 0;
+        s_iScore = 0;
         // Start runs after Awake, so the score and speed reset on every scene load even though the
         // fields are static.
-        m_fFallingSpeed = 1.0f;
+        s_fFallingSpeed = 1.0f;
     }
 
     // Update is called once per frame
@@ -184,22 +184,22 @@ public class GameManager : MonoBehaviour
 
     public static float GetFallingSpeed()
     {
-        return m_fFallingSpeed;
+        return s_fFallingSpeed;
     }
 
     public static void SetFallingSpeed( float fNewSpeed)
     {
-        m_fFallingSpeed = fNewSpeed;
+        s_fFallingSpeed = fNewSpeed;
     }
 
     public static void AddPoints( int iPointsToAdd)
     {
-        m_iScore += iPointsToAdd;
+        s_iScore += iPointsToAdd;
     }
 
     public static int GetScore()
     {
-        return m_iScore;
+        return s_iScore;
     }
 
     /// <summary>

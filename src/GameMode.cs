@@ -159,7 +159,7 @@ public class GameMode : MonoBehaviour
 
         // This is the shared static speed; UpdateFallingSpeed overwrites it on the first playing
         // frame.
-        m_fFallingSpeed = 0.2f;
+        s_fFallingSpeed = 0.2f;
 
         m_iSpawnedCrittersQty = 0;
 
@@ -470,11 +470,11 @@ public class GameMode : MonoBehaviour
     {
         // Starts at 1.5 and rises by 1 per 40 pieces, with a sine wobble of plus or minus 0.6
         // every 6 pieces; all of it is scaled by the difficulty multiplier.
-        m_fFallingSpeed =
+        s_fFallingSpeed =
             1.5f * m_fDifficultyMultiplyer +
                 (m_iSpawnedCrittersQty / 40.0f + Mathf.Sin(m_iSpawnedCrittersQty / 6.0f) * 0.6f) * m_fDifficultyMultiplyer;
         
-        GameManager.SetFallingSpeed(m_fFallingSpeed);
+        GameManager.SetFallingSpeed(s_fFallingSpeed);
     }
 
     protected virtual bool FoundClickedCritter()
@@ -552,13 +552,13 @@ public class GameMode : MonoBehaviour
 
                 // With positive speed pieces fall and miss past the bottom; with negative speed
                 // they rise and miss past the top. At zero speed nothing misses.
-                if (m_fFallingSpeed > 0.0f)
+                if (s_fFallingSpeed > 0.0f)
                 { 
                     if (yPos < -DataManager.s_fVerticalTapUnit / 2.0f)
                         bFailed = true;
                 }
 
-                else if (m_fFallingSpeed < 0.0f)
+                else if (s_fFallingSpeed < 0.0f)
                 {
                     if (yPos > 1.0f + DataManager.s_fVerticalTapUnit / 2.0f)
                         bFailed = true;
@@ -647,7 +647,7 @@ public class GameMode : MonoBehaviour
         float fNearestYPos = 10.0f;
         // The nearest piece is the lowest when falling and the highest when rising. With an empty
         // list index 0 is returned.
-        if (m_fFallingSpeed > 0)
+        if (s_fFallingSpeed > 0)
         {
             fNearestYPos = 10.0f;
         }
@@ -663,7 +663,7 @@ public class GameMode : MonoBehaviour
             float yPos = m_tFallingCritters[i].m_tCritterGameObject.transform.position.y;
            {
                //если falling-speed положительный
-                if (m_fFallingSpeed > 0)
+                if (s_fFallingSpeed > 0)
                 {
                     if (yPos < fNearestYPos)
                     {
@@ -801,6 +801,6 @@ public class GameMode : MonoBehaviour
     /// Shared across all modes and read by the miss and nearest checks; subclasses set it through
     /// GameMode.
     /// </summary>
-    public static float m_fFallingSpeed = 1.0f;
+    public static float s_fFallingSpeed = 1.0f;
 
 }

@@ -22,7 +22,7 @@ public class GameModeGravityInvert : GameMode
         m_iCurrentCollumn = 0;
 
         // Negative speed makes pieces rise.
-        GameMode.m_fFallingSpeed = -1.5f;
+        GameMode.s_fFallingSpeed = -1.5f;
 
         m_iSpawnedCrittersQty = 0;
 
@@ -43,11 +43,11 @@ public class GameModeGravityInvert : GameMode
     protected override void UpdateFallingSpeed()
     {
         // The same curve as the base mode with its sign flipped, so its size grows the same way.
-        GameMode.m_fFallingSpeed =
+        GameMode.s_fFallingSpeed =
                 -(1.5f * m_fDifficultyMultiplyer +
                 (m_iSpawnedCrittersQty / 40.0f + Mathf.Sin(m_iSpawnedCrittersQty / 6.0f) * 0.6f) * m_fDifficultyMultiplyer);
 
-        GameManager.SetFallingSpeed(GameMode.m_fFallingSpeed);
+        GameManager.SetFallingSpeed(GameMode.s_fFallingSpeed);
     }
 
 

@@ -17,7 +17,7 @@ public class GameModeInExtremis : GameMode
 
         m_iCurrentCollumn = 0;
 
-        GameMode.m_fFallingSpeed = 0.2f;
+        GameMode.s_fFallingSpeed = 0.2f;
 
         m_iSpawnedCrittersQty = 0;
 

@@ -31,13 +31,13 @@ public class GameModeRelax : GameMode
                 bool bFailed = false;
 
                 // Unlike the base mode, a bomb that gets through also counts as a miss here.
-                if (GameMode.m_fFallingSpeed > 0)
+                if (GameMode.s_fFallingSpeed > 0)
                 {
                     if (yPos < -DataManager.s_fVerticalTapUnit / 2.0f)
                         bFailed = true;
                 }
 
-                else if (GameMode.m_fFallingSpeed < 0)
+                else if (GameMode.s_fFallingSpeed < 0)
                 {
                     if (yPos > 1.0f + DataManager.s_fVerticalTapUnit / 2.0f)
                         bFailed = true;
@@ -62,16 +62,16 @@ public class GameModeRelax : GameMode
     protected override void UpdateFallingSpeed()
     {
 
-        GameMode.m_fFallingSpeed =
+        GameMode.s_fFallingSpeed =
                  1.5f * m_fDifficultyMultiplyer +
                 (m_iSpawnedCrittersQty / 40.0f + Mathf.Sin(m_iSpawnedCrittersQty / 6.0f) * 0.6f) * m_fDifficultyMultiplyer ;
 
 
         // 20 percent slower than the base curve, e.g. 1.5 becomes 1.2.
-        GameMode.m_fFallingSpeed *= 0.8f;
+        GameMode.s_fFallingSpeed *= 0.8f;
 
 
 
-        GameManager.SetFallingSpeed(m_fFallingSpeed);
+        GameManager.SetFallingSpeed(s_fFallingSpeed);
     }
 }

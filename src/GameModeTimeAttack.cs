@@ -26,7 +26,7 @@ public class GameModeTimeAttack : GameMode
 		m_tGameBkgManager = this.gameObject.GetComponent<GameBackgroundManager>();
 		m_iCurrentCollumn = 0;
 
-		m_fFallingSpeed = 0.2f;
+		s_fFallingSpeed = 0.2f;
 		m_iSpawnedCrittersQty = 0;
 		m_tTimeText = GameObject.Find("TimeText");
 		

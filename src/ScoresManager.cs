@@ -11,7 +11,7 @@ public class ScoresManager
 {
 	private static readonly ScoresManager s_tInstance = new ScoresManager();
 	
-	private static TScoreStruct[] m_tScoreTable;
+	private static TScoreStruct[] s_tScoreTable;
 	
 	/// <summary>
 	/// <constructor>Initialize the score manager.</constructor>
@@ -19,7 +19,7 @@ public class ScoresManager
 	private ScoresManager()
 	{
 		// Table size is fixed at five; every loop in this class assumes exactly five entries.
-		m_tScoreTable = new TScoreStruct[5];
+		s_tScoreTable = new TScoreStruct[5];
 		LoadScores();
 		ReorderScores();
 	}
@@ -54,7 +54,7 @@ public class ScoresManager
 		for(int iCounter = 0 ; iCounter < 5 ; ++ iCounter)
 		{
 			TScoreStruct tNewScore = new TScoreStruct();
-			m_tScoreTable[iCounter] = tNewScore;
+			s_tScoreTable[iCounter] = tNewScore;
 		}
 		
 		string sFinalDatapath;
@@ -114,15 +114,15 @@ public class ScoresManager
 					string sCurrentLine = pTemporaryArray[iCurrentLine];
 					// The score follows the last ';', so a name may hold ';' too.
 					int iSeparator = sCurrentLine.LastIndexOf(';');
-					m_tScoreTable[iCurrentLine].m_sName = sCurrentLine.Substring(0, iSeparator);
+					s_tScoreTable[iCurrentLine].m_sName = sCurrentLine.Substring(0, iSeparator);
 					// Each line must be "name;score"; a line without ';' or a non-numeric score
 					// throws here.
-					m_tScoreTable[iCurrentLine].m_iScore = int.Parse(sCurrentLine.Substring(iSeparator + 1));
+					s_tScoreTable[iCurrentLine].m_iScore = int.Parse(sCurrentLine.Substring(iSeparator + 1));
 				}
 				else
 				{
-					m_tScoreTable[iCurrentLine].m_sName = "________";
-					m_tScoreTable[iCurrentLine].m_iScore = 0;
+					s_tScoreTable[iCurrentLine].m_sName = "________";
+					s_tScoreTable[iCurrentLine].m_iScore = 0;
 				}
 			}
 		}
@@ -175,7 +175,7 @@ public class ScoresManager
 		File.WriteAllText(sFinalDatapath, null, Encoding.UTF8);
 		for(int iCurrentIndex = 0 ; iCurrentIndex < 5 ; ++ iCurrentIndex)
 		{
-			string sCurrentLine = m_tScoreTable[iCurrentIndex].m_sName + ";" + m_tScoreTable[iCurrentIndex].m_iScore.ToString() + "\n";
+			string sCurrentLine = s_tScoreTable[iCurrentIndex].m_sName + ";" + s_tScoreTable[iCurrentIndex].m_iScore.ToString() + "\n";
 			File.AppendAllText(sFinalDatapath, sCurrentLine);
 		}
 	}
@@ -189,7 +189,7 @@ public class ScoresManager
 		IList<TScoreStruct> tTempList = new List<TScoreStruct>();
 		for(int iCounter = 0 ; iCounter < 5 ; ++ iCounter)
 		{
-			tTempList.Add(m_tScoreTable[iCounter]);
+			tTempList.Add(s_tScoreTable[iCounter]);
 		}
 		
 		// Selection sort: each pass takes the largest remaining entry and removes it, so five
@@ -219,7 +219,7 @@ public class ScoresManager
 		
 		for(int iCounter = 0 ; iCounter < 5 ; ++ iCounter)
 		{
-			m_tScoreTable[iCounter] = pOrderedArray[iCounter];
+			s_tScoreTable[iCounter] = pOrderedArray[iCounter];
 		}
 	}
 	
@@ -234,7 +234,7 @@ public class ScoresManager
 		// another mode.
 		LoadScores();
 		// Strictly greater: a score equal to fifth place does not qualify.
-		if(iScoreToTest > m_tScoreTable[4].m_iScore)
+		if(iScoreToTest > s_tScoreTable[4].m_iScore)
 		{
 			return true;
 		}
@@ -250,15 +250,15 @@ public class ScoresManager
 	{
 		// The new entry replaces the lowest slot, then the table is reordered before saving, so
 		// callers should pass only scores that passed IsHighScore.
-		m_tScoreTable[4].m_iScore = iScore;
-		m_tScoreTable[4].m_sName = sName;
+		s_tScoreTable[4].m_iScore = iScore;
+		s_tScoreTable[4].m_sName = sName;
 		ReorderScores();
 		WriteScores();
 	}
 	
 	public static string GetScoreString(int iIndex)
 	{
-		return m_tScoreTable[iIndex].ToString(iIndex);
+		return s_tScoreTable[iIndex].ToString(iIndex);
 	}
 	
 	/// <summary>
@@ -268,7 +268,7 @@ public class ScoresManager
 	/// <param name="iIndex">Score'sPlayer index in the array.</param>
 	public static string GetScoreName(int iIndex)
 	{
-		return m_tScoreTable[iIndex].m_sName;
+		return s_tScoreTable[iIndex].m_sName;
 	}
 	
 	/// <summary>
@@ -278,6 +278,6 @@ public class ScoresManager
 	/// <param name="iIndex">Score's Player index in the array.</param>
 	public static string GetScorePoints(int iIndex)
 	{
-		return m_tScoreTable[iIndex].m_iScore.ToString();
+		return s_tScoreTable[iIndex].m_iScore.ToString();
 	}
 }
