@@ -32,7 +32,7 @@ public class GameManager : MonoBehaviour
     private static int s_iScore;
 
     //game mode public var
-    public static EGameMode s_iSetGameMode;
+    public static EGameMode s_eSetGameMode;
 
     //falling speed
     private static float s_fFallingSpeed;
@@ -73,7 +73,7 @@ public class GameManager : MonoBehaviour
 
         // Each hard case sets up the same objects as its normal case; the difficulty change comes
         // from s_bHardMode, read by GameMode.Start.
-        switch (s_iSetGameMode)
+        switch (s_eSetGameMode)
         {
             case EGameMode.EGameMode_Arcade:
                 gameObject.AddComponent<GameModeArcade>();

@@ -736,7 +736,7 @@ public class GameMode : MonoBehaviour
         GameObject.Find("CameraBackgroundManager").SendMessage("ChangeBackgroundColor", fColorString, SendMessageOptions.DontRequireReceiver);
     }
 
-    protected void SpawnParticle(int iFallingCritterIndex, ParticleManager.EParticleType iType)
+    protected void SpawnParticle(int iFallingCritterIndex, ParticleManager.EParticleType eType)
     {
         Vector3 tCritterPos = m_tFallingCritters[iFallingCritterIndex].m_tCritterGameObject.transform.position;
 
@@ -745,7 +745,7 @@ public class GameMode : MonoBehaviour
         Vector3 tTapPos = new Vector3(tCritterPos.x * Screen.width, tCritterPos.y * Screen.height, 8.0f);
         Vector3 tWorldPos = Camera.main.ScreenToWorldPoint(tTapPos);
 
-        m_tParticleManager.CreateParticle(iType, tWorldPos);
+        m_tParticleManager.CreateParticle(eType, tWorldPos);
     }
 
     protected void TogglePause()

@@ -71,38 +71,38 @@ public class GameModeChoiceScript : MonoBehaviour {
 		switch(s_iLastGameMode)
 		{
 			case 0 :
-				GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_Arcade;
+				GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_Arcade;
 				break;
 			case 1 :
-				GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_InExtremis;
+				GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_InExtremis;
 				break;
 			case 2 :
-				GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_Relax;
+				GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_Relax;
 				break;	
 			case 3 :
-				GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_TimeAttack;
+				GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_TimeAttack;
 				break;
 			case 4 :
-				GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_GravityInvert;
+				GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_GravityInvert;
 				break;
 			case 5:
-				GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_ArcadeHard;
+				GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_ArcadeHard;
 				break;
 			case 6:
-				GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_InExtremisHard;
+				GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_InExtremisHard;
 				break;
 			case 7:
-				GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_RelaxHard;
+				GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_RelaxHard;
 				break;
 			case 8:
-				GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_TimeAttackHard;
+				GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_TimeAttackHard;
 				break;
 			case 9:
-				GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_GravityInvertHard;
+				GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_GravityInvertHard;
 				break;
 			default:
 			{
-				GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_Arcade;
+				GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_Arcade;
 				break;
 			}
 		}
@@ -112,39 +112,39 @@ public class GameModeChoiceScript : MonoBehaviour {
 		string colString = "e84c3d";
 		// Second switch sets label, background colour and lock; hard modes start locked until
 		// their unlock flag is set.
-		switch (GameManager.s_iSetGameMode){
+		switch (GameManager.s_eSetGameMode){
 			case GameManager.EGameMode.EGameMode_Arcade :
 				m_tGameModeName.GetComponent<GUIText>().text = "ARCADE";
 				colString = "e84c3d";
-				GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_Arcade;
+				GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_Arcade;
 
 				m_tStartAction.SetLock(false);
 				break;
 			case GameManager.EGameMode.EGameMode_InExtremis :
 					m_tGameModeName.GetComponent<GUIText>().text = "IN EXTREMIS";
 					colString = "8f44ad";
-					GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_InExtremis;
+					GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_InExtremis;
 
 					m_tStartAction.SetLock(false);
 					break;
 			case GameManager.EGameMode.EGameMode_Relax :
 						m_tGameModeName.GetComponent<GUIText>().text = "RELAX";
 						colString = "2c97dd";
-						GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_Relax;
+						GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_Relax;
 
 						m_tStartAction.SetLock(false);
 						break;
 			case GameManager.EGameMode.EGameMode_TimeAttack :
 							m_tGameModeName.GetComponent<GUIText>().text = "TIME ATTACK";
 							colString = "1bbc9b";
-							GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_TimeAttack;
+							GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_TimeAttack;
 
 							m_tStartAction.SetLock(false);
 							break;
 			case GameManager.EGameMode.EGameMode_GravityInvert :
 								m_tGameModeName.GetComponent<GUIText>().text = "GRAVITY";
 								colString = "34495e";
-								GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_GravityInvert;
+								GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_GravityInvert;
 
 								m_tStartAction.SetLock(false);
 								break;
@@ -152,7 +152,7 @@ public class GameModeChoiceScript : MonoBehaviour {
 			case GameManager.EGameMode.EGameMode_ArcadeHard:
 				m_tGameModeName.GetComponent<GUIText>().text = "ARCADE +";
 				colString = "e84c3d";
-				GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_ArcadeHard;
+				GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_ArcadeHard;
 
 				if (HardModeUnlockManager.s_bArcadeHardModeUnlocked)
 				{	
@@ -167,7 +167,7 @@ public class GameModeChoiceScript : MonoBehaviour {
 			case GameManager.EGameMode.EGameMode_InExtremisHard:
 				m_tGameModeName.GetComponent<GUIText>().text = "IN EXTREMIS +";
 				colString = "8f44ad";
-				GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_InExtremisHard;
+				GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_InExtremisHard;
 
 				if (HardModeUnlockManager.s_bInExtremisHardModeUnlocked)
 				{	
@@ -183,7 +183,7 @@ public class GameModeChoiceScript : MonoBehaviour {
 			case GameManager.EGameMode.EGameMode_RelaxHard:
 				m_tGameModeName.GetComponent<GUIText>().text = "RELAX +";
 				colString = "2c97dd";
-				GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_RelaxHard;
+				GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_RelaxHard;
 
 				if (HardModeUnlockManager.s_bRelaxHardModeUnlocked)
 				{	
@@ -199,7 +199,7 @@ public class GameModeChoiceScript : MonoBehaviour {
 			case GameManager.EGameMode.EGameMode_TimeAttackHard:
 				m_tGameModeName.GetComponent<GUIText>().text = "TIME +";
 				colString = "1bbc9b";
-				GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_TimeAttackHard;
+				GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_TimeAttackHard;
 
 				if (HardModeUnlockManager.s_bTimeHardModeUnlocked)
 				{	
@@ -214,7 +214,7 @@ public class GameModeChoiceScript : MonoBehaviour {
 			case GameManager.EGameMode.EGameMode_GravityInvertHard:
 				m_tGameModeName.GetComponent<GUIText>().text = "GRAVITY +";
 				colString = "34495e";
-				GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_GravityInvertHard;
+				GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_GravityInvertHard;
 				
 				if (HardModeUnlockManager.s_bGravityHardModeUnlocked)
 				{	
@@ -314,21 +314,21 @@ public class GameModeChoiceScript : MonoBehaviour {
 				case 0 :
 					m_tGameModeName.GetComponent<GUIText>().text = "ARCADE";
 					colString = "e84c3d";
-					GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_Arcade;
+					GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_Arcade;
 
 					m_tStartAction.SetLock(false);
 					break;
 				case 1 :
 						m_tGameModeName.GetComponent<GUIText>().text = "IN EXTREMIS";
 						colString = "8f44ad";
-						GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_InExtremis;
+						GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_InExtremis;
 
 						m_tStartAction.SetLock(false);
 						break;
 				case 2 :
 							m_tGameModeName.GetComponent<GUIText>().text = "RELAX";
 							colString = "2c97dd";
-							GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_Relax;
+							GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_Relax;
 
 							m_tStartAction.SetLock(false);
 							break;
@@ -336,7 +336,7 @@ public class GameModeChoiceScript : MonoBehaviour {
 				case 3 :
 								m_tGameModeName.GetComponent<GUIText>().text = "TIME ATTACK";
 								colString = "1bbc9b";
-								GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_TimeAttack;
+								GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_TimeAttack;
 
 								m_tStartAction.SetLock(false);
 								break;
@@ -344,7 +344,7 @@ public class GameModeChoiceScript : MonoBehaviour {
 				case 4 :
 									m_tGameModeName.GetComponent<GUIText>().text = "GRAVITY";
 									colString = "34495e";
-									GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_GravityInvert;
+									GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_GravityInvert;
 
 									m_tStartAction.SetLock(false);
 									break;
@@ -352,7 +352,7 @@ public class GameModeChoiceScript : MonoBehaviour {
 				case 5:
 						m_tGameModeName.GetComponent<GUIText>().text = "ARCADE +";
 						colString = "e84c3d";
-						GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_ArcadeHard;
+						GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_ArcadeHard;
 
 						if (HardModeUnlockManager.s_bArcadeHardModeUnlocked)
 						{	
@@ -367,7 +367,7 @@ public class GameModeChoiceScript : MonoBehaviour {
 				case 6:
 						m_tGameModeName.GetComponent<GUIText>().text = "IN EXTREMIS +";
 						colString = "8f44ad";
-						GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_InExtremisHard;
+						GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_InExtremisHard;
 
 						if (HardModeUnlockManager.s_bInExtremisHardModeUnlocked)
 						{	
@@ -382,7 +382,7 @@ public class GameModeChoiceScript : MonoBehaviour {
 				case 7:
 						m_tGameModeName.GetComponent<GUIText>().text = "RELAX +";
 						colString = "2c97dd";
-						GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_RelaxHard;
+						GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_RelaxHard;
 
 						if (HardModeUnlockManager.s_bRelaxHardModeUnlocked)
 						{	
@@ -397,7 +397,7 @@ public class GameModeChoiceScript : MonoBehaviour {
 				case 8:
 						m_tGameModeName.GetComponent<GUIText>().text = "TIME +";
 						colString = "1bbc9b";
-						GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_TimeAttackHard;
+						GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_TimeAttackHard;
 
 						if (HardModeUnlockManager.s_bTimeHardModeUnlocked)
 						{	
@@ -412,7 +412,7 @@ public class GameModeChoiceScript : MonoBehaviour {
 				case 9:
 						m_tGameModeName.GetComponent<GUIText>().text = "GRAVITY +";
 						colString = "34495e";
-						GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_GravityInvertHard;
+						GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_GravityInvertHard;
 						
 						if (HardModeUnlockManager.s_bGravityHardModeUnlocked)
 						{	

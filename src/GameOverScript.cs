@@ -96,67 +96,67 @@ public class GameOverScript : MonoBehaviour
 	{
 		string szColor = "e84c3d"; // default : Arcade
 		
-		switch(GameManager.s_iSetGameMode)
+		switch(GameManager.s_eSetGameMode)
 		{
 		case GameManager.EGameMode.EGameMode_Arcade:
 			m_tGameModeName.GetComponent<GUIText>().text = "ARCADE";
 			szColor = "e84c3d";
-			GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_Arcade;
+			GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_Arcade;
 			break;
 			
 		case GameManager.EGameMode.EGameMode_InExtremis:
 			m_tGameModeName.GetComponent<GUIText>().text = "IN EXTREMIS";
 			szColor = "8f44ad";
-			GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_InExtremis;
+			GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_InExtremis;
 			break;
 
 		case GameManager.EGameMode.EGameMode_Relax:
 			m_tGameModeName.GetComponent<GUIText>().text = "RELAX";
 			szColor = "2c97dd";
-			GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_Relax;
+			GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_Relax;
 			break;
 
 		case GameManager.EGameMode.EGameMode_TimeAttack:
 			m_tGameModeName.GetComponent<GUIText>().text = "TIME ATTACK";
 			szColor = "1bbc9b";
-			GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_TimeAttack;
+			GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_TimeAttack;
 			break;
 
 		case GameManager.EGameMode.EGameMode_GravityInvert:
 			m_tGameModeName.GetComponent<GUIText>().text = "GRAVITY";
 			szColor = "34495e";
-			GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_GravityInvert;
+			GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_GravityInvert;
 			break;
 
 			// Hard modes
 		case GameManager.EGameMode.EGameMode_ArcadeHard:
 			m_tGameModeName.GetComponent<GUIText>().text = "ARCADE +";
 			szColor = "e84c3d";
-			GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_ArcadeHard;
+			GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_ArcadeHard;
 			break;
 			
 		case GameManager.EGameMode.EGameMode_InExtremisHard:
 			m_tGameModeName.GetComponent<GUIText>().text = "IN EXTREMIS +";
 			szColor = "8f44ad";
-			GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_InExtremisHard;
+			GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_InExtremisHard;
 			break;
 			
 		case GameManager.EGameMode.EGameMode_RelaxHard:
 			m_tGameModeName.GetComponent<GUIText>().text = "RELAX +";
 			szColor = "2c97dd";
-			GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_RelaxHard;
+			GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_RelaxHard;
 			break;
 			
 		case GameManager.EGameMode.EGameMode_TimeAttackHard:
 			m_tGameModeName.GetComponent<GUIText>().text = "TIME ATTACK +";
 			szColor = "1bbc9b";
-			GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_TimeAttackHard;
+			GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_TimeAttackHard;
 			break;
 			
 		case GameManager.EGameMode.EGameMode_GravityInvertHard:
 			m_tGameModeName.GetComponent<GUIText>().text = "GRAVITY +";
 			szColor = "34495e";
-			GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_GravityInvertHard;
+			GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_GravityInvertHard;
 			break;
 		}
 		

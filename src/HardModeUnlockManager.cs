@@ -81,7 +81,7 @@ public class HardModeUnlockManager : MonoBehaviour
 	{
 		// Only normal modes can unlock their hard variant; hard modes and other values fall
 		// through and return false.
-		switch(GameManager.s_iSetGameMode)
+		switch(GameManager.s_eSetGameMode)
 		{
 		case (GameManager.EGameMode.EGameMode_Arcade):
 			// Already unlocked modes return false at once, so the popup and save happen only the
@@ -166,7 +166,7 @@ public class HardModeUnlockManager : MonoBehaviour
 		string sLockText;
 		// Only hard modes have a lock text; the score shown is the one needed in the matching
 		// normal mode.
-		switch(GameManager.s_iSetGameMode)
+		switch(GameManager.s_eSetGameMode)
 		{
 		case (GameManager.EGameMode.EGameMode_ArcadeHard):
 			sLockText = "Score " + s_iArcadeUnlockScore.ToString() + " points in\nArcade mode to unlock.";

@@ -35,10 +35,10 @@ public class ParticleManager : MonoBehaviour {
 	/// Spawns the burst for the type at tPosition, then always adds one destruction burst tinted by
 	/// type, even when the type is unknown.
 	/// </summary>
-	public void CreateParticle(EParticleType iType, Vector3 tPosition){
+	public void CreateParticle(EParticleType eType, Vector3 tPosition){
 		// White is kept for Perfect and for the default branch.
 		Color tDestructionColor = Color.white;
-		switch(iType){
+		switch(eType){
 		case EParticleType.EParticleType_Perfect:
 		{
 			GameObject pTemp1 = (GameObject)Instantiate(Resources.Load("Prefabs/Particles/ResultPerfectParticles"));

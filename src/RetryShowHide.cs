@@ -9,7 +9,7 @@ public class RetryShowHide : MonoBehaviour
 	void Awake()
 	{
 		// Runs in Awake, so visibility is settled before other scripts' Start reads the scene.
-		switch(GameManager.s_iSetGameMode)
+		switch(GameManager.s_eSetGameMode)
 		{
 		case GameManager.EGameMode.EGameMode_Arcade:
 			gameObject.SetActive(true);

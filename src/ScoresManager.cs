@@ -60,7 +60,7 @@ public class ScoresManager
 		string sFinalDatapath;
 		// Every mode, including each hard mode, has its own file; an unknown mode logs and leaves
 		// the defaults.
-		switch(GameManager.s_iSetGameMode)
+		switch(GameManager.s_eSetGameMode)
 		{
 		case (GameManager.EGameMode.EGameMode_Arcade):
 			sFinalDatapath = Application.persistentDataPath + "/Scores_Arcade";
@@ -134,7 +134,7 @@ public class ScoresManager
 	private static void WriteScores()
 	{
 		string sFinalDatapath;
-		switch(GameManager.s_iSetGameMode)
+		switch(GameManager.s_eSetGameMode)
 		{
 		case (GameManager.EGameMode.EGameMode_Arcade):
 			sFinalDatapath = Application.persistentDataPath + "/Scores_Arcade";

@@ -12,7 +12,7 @@ public class ScoresScript : MonoBehaviour
 
 		// Set the background color and score text
 		m_tScoreText = GameObject.Find ("GameModeText");
-		switch (GameManager.s_iSetGameMode) 
+		switch (GameManager.s_eSetGameMode) 
 		{
 		case GameManager.EGameMode.EGameMode_Arcade:
 			m_tScoreText.GetComponent<GUIText>().text = "Arcade";

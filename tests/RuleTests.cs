@@ -150,7 +150,7 @@ public class RuleTests : GameTest
 	[Fact]
 	public void ScoresAreReadPaddedInsertedInOrderAndOnlyAboveTheFifthAreHigh()
 	{
-		GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_TimeAttackHard;
+		GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_TimeAttackHard;
 		string sFile = Path.Combine(m_sDataPath, "Scores_TimeAttack+");
 		Assert.False(ScoresManager.IsHighScore(0));
 		Assert.Equal(5, File.ReadAllLines(sFile).Length);
@@ -178,13 +178,13 @@ public class RuleTests : GameTest
 	public void AHardModeUnlocksAtItsScoreOnceAndStaysUnlocked()
 	{
 		Run("wait 2");
-		GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_InExtremisHard;
+		GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_InExtremisHard;
 		HardModeUnlockManager.LockPopup();
 		Assert.Equal("Score 300 points in\nIn Extremis mode\n to unlock.", Text("PopUpNoChoiceText"));
 		Tap("PopUpNoChoiceValidate");
 		Run("wait 0.03");
 
-		GameManager.s_iSetGameMode = GameManager.EGameMode.EGameMode_TimeAttack;
+		GameManager.s_eSetGameMode = GameManager.EGameMode.EGameMode_TimeAttack;
 		GameManager.AddPoints(HardModeUnlockManager.s_iTimeUnlockScore - 1 - GameManager.GetScore());
 		Assert.False(HardModeUnlockManager.UnlockHardMode());
 		GameManager.AddPoints(1);
