@@ -27,7 +27,7 @@ public class ButtonAction_Pause : ButtonScript
 	/// <summary>
 	/// Sent by GameManager.Unpause; gives the button back its normal colour.
 	/// </summary>
-	public void SetUnacitve()
+	public void SetUnactive()
 	{
 		GetComponent<GUITexture>().color = m_tNormalColor;
 	}

@@ -9,13 +9,13 @@ public class CreditsScript : MonoBehaviour
 	{
 		// Runs first so that XmlParser data is present before the text is read.
 		DataManager.Wake();
-		GameObject creditsTextObject = new GameObject("CreditsGameObject");
-		creditsTextObject.AddComponent<GUIText>();
-		creditsTextObject.AddComponent<AdjustFontSize>();
-		creditsTextObject.GetComponent<AdjustFontSize>().SetFontSize(17);
-		creditsTextObject.GetComponent<GUIText>().text = XmlParser.GetInstance.m_sCreditsText; 
+		GameObject tCreditsText = new GameObject("CreditsGameObject");
+		tCreditsText.AddComponent<GUIText>();
+		tCreditsText.AddComponent<AdjustFontSize>();
+		tCreditsText.GetComponent<AdjustFontSize>().SetFontSize(17);
+		tCreditsText.GetComponent<GUIText>().text = XmlParser.GetInstance.m_sCreditsText; 
 		// GUIText positions are viewport fractions: 5% from the left, 75% up.
-		creditsTextObject.transform.position = new Vector3(0.05f, 0.75f);
+		tCreditsText.transform.position = new Vector3(0.05f, 0.75f);
 	}
 
 	void Update()

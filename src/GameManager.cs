@@ -235,7 +235,7 @@ public class GameManager : MonoBehaviour
         m_tPopUpPause.SetActive(false);
         // The message name must match the method name on the button exactly or it is silently
         // dropped.
-        m_tPauseButton.SendMessage("SetUnacitve", SendMessageOptions.DontRequireReceiver);
+        m_tPauseButton.SendMessage("SetUnactive", SendMessageOptions.DontRequireReceiver);
     }
 
     public int GetCurrentCombo()

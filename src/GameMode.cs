@@ -414,11 +414,11 @@ public class GameMode : MonoBehaviour
 
         // The whole-second mark before this frame's step; the tick plays once when the timer drops
         // below it.
-        int fCeiledCDtime = (int)Mathf.Floor(m_fCountdowTime);
+        int iFlooredCountdownTime = (int)Mathf.Floor(m_fCountdowTime);
 
         m_fCountdowTime -= Time.deltaTime;
 
-        if(m_fCountdowTime < fCeiledCDtime)
+        if(m_fCountdowTime < iFlooredCountdownTime)
         {
             m_tSoundManager.PlayTimeTickSound();
         }
@@ -662,7 +662,7 @@ public class GameMode : MonoBehaviour
             
             float yPos = m_tFallingCritters[i].m_tCritterGameObject.transform.position.y;
            {
-               //если falling-speed положительный
+               // If the falling speed is positive
                 if (s_fFallingSpeed > 0)
                 {
                     if (yPos < fNearestYPos)
@@ -692,48 +692,48 @@ public class GameMode : MonoBehaviour
 
     protected void BackgroundColorUpdate( )
     {
-        string fColorString = "272727";
+        string sColorString = "272727";
         // The color cycles every 11 levels; each value is a hex color string.
         switch (m_iLevel % 11)
         {
             case 0:
-                fColorString = "272727";
+                sColorString = "272727";
                 break;
             case 1:
-                fColorString = "9c56b8";
+                sColorString = "9c56b8";
                 break;
             case 2:
-                fColorString = "2c97df";
+                sColorString = "2c97df";
                 break;
             case 3:
-                fColorString = "17a086";
+                sColorString = "17a086";
                 break;
             case 4:
-                fColorString = "f1c50e";
+                sColorString = "f1c50e";
                 break;
             case 5:
-                fColorString = "e67d21";
+                sColorString = "e67d21";
                 break;
             case 6:
-                fColorString = "e74b3c";
+                sColorString = "e74b3c";
                 break;
             case 7:
-                fColorString = "8f44ad";
+                sColorString = "8f44ad";
                 break;
             case 8:
-                fColorString = "2d3e50";
+                sColorString = "2d3e50";
                 break;
             case 9:
-                fColorString = "297fb8";
+                sColorString = "297fb8";
                 break;
             case 10:
-                fColorString = "17a086";
+                sColorString = "17a086";
                 break;
             default:
                 break;
         }
 
-        GameObject.Find("CameraBackgroundManager").SendMessage("ChangeBackgroundColor", fColorString, SendMessageOptions.DontRequireReceiver);
+        GameObject.Find("CameraBackgroundManager").SendMessage("ChangeBackgroundColor", sColorString, SendMessageOptions.DontRequireReceiver);
     }
 
     protected void SpawnParticle(int iFallingCritterIndex, ParticleManager.EParticleType eType)

@@ -470,17 +470,17 @@ public class GameModeChoiceScript : MonoBehaviour {
 		{
 			m_bHasJustStoppedMoving = true;
 			IList<GameObject> tButtons = GameObject.FindGameObjectsWithTag("Button");
-			foreach(GameObject go in tButtons)
+			foreach(GameObject tButton in tButtons)
 			{
-				go.SendMessage("DeactivateButton", SendMessageOptions.DontRequireReceiver);
+				tButton.SendMessage("DeactivateButton", SendMessageOptions.DontRequireReceiver);
 			}
 		}
 		else if(!m_bHasJustStoppedMoving)
 		{
 			IList<GameObject> tButtons = GameObject.FindGameObjectsWithTag("Button");
-			foreach(GameObject go in tButtons)
+			foreach(GameObject tButton in tButtons)
 			{
-				go.SendMessage("ActivateButton", SendMessageOptions.DontRequireReceiver);
+				tButton.SendMessage("ActivateButton", SendMessageOptions.DontRequireReceiver);
 			}
 		}
 		else

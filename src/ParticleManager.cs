@@ -23,9 +23,9 @@ public class ParticleManager : MonoBehaviour {
 			// Every object in the list must carry a ParticlesScript; one without it throws here
 			// every frame.
 			if(m_pParticleList[i].GetComponent<ParticlesScript>().m_bDestroy){
-				GameObject pTemp = m_pParticleList[i];
-				m_pParticleList.Remove(pTemp);
-				Destroy(pTemp);
+				GameObject tParticle = m_pParticleList[i];
+				m_pParticleList.Remove(tParticle);
+				Destroy(tParticle);
 			}
 		}
 		
@@ -41,55 +41,55 @@ public class ParticleManager : MonoBehaviour {
 		switch(eType){
 		case EParticleType.EParticleType_Perfect:
 		{
-			GameObject pTemp1 = (GameObject)Instantiate(Resources.Load("Prefabs/Particles/ResultPerfectParticles"));
-			pTemp1.transform.position = tPosition;
-			m_pParticleList.Add(pTemp1);
+			GameObject tParticle = (GameObject)Instantiate(Resources.Load("Prefabs/Particles/ResultPerfectParticles"));
+			tParticle.transform.position = tPosition;
+			m_pParticleList.Add(tParticle);
 			break;
 		}
 		case EParticleType.EParticleType_Good:
 		{
 			tDestructionColor = Color.green;
-			GameObject pTemp1 = (GameObject)Instantiate(Resources.Load("Prefabs/Particles/ResultGoodParticles"));
-			pTemp1.transform.position = tPosition;
-			m_pParticleList.Add(pTemp1);
+			GameObject tParticle = (GameObject)Instantiate(Resources.Load("Prefabs/Particles/ResultGoodParticles"));
+			tParticle.transform.position = tPosition;
+			m_pParticleList.Add(tParticle);
 			break;
 		}
 		case EParticleType.EParticleType_Bad:
 		{
 			tDestructionColor = Color.red;
-			GameObject pTemp1 = (GameObject)Instantiate(Resources.Load("Prefabs/Particles/ResultBadParticles"));
-			pTemp1.transform.position = tPosition;
-			m_pParticleList.Add(pTemp1);
+			GameObject tParticle = (GameObject)Instantiate(Resources.Load("Prefabs/Particles/ResultBadParticles"));
+			tParticle.transform.position = tPosition;
+			m_pParticleList.Add(tParticle);
 			break;
 		}
 		case EParticleType.EParticleType_BonusA:
 		{
 			tDestructionColor = new Color(0.22352941f, 0.87058824f, 0.09411765f);
-			GameObject pTemp1 = (GameObject)Instantiate(Resources.Load("Prefabs/Particles/BonusParticles1"));
-			pTemp1.transform.position = tPosition;
-			m_pParticleList.Add(pTemp1);
+			GameObject tParticle = (GameObject)Instantiate(Resources.Load("Prefabs/Particles/BonusParticles1"));
+			tParticle.transform.position = tPosition;
+			m_pParticleList.Add(tParticle);
 			// The time bonus burst appears at a fixed screen spot, not at tPosition.
 			if(m_bSpawnTimeBonus){
-				GameObject pTempTime = (GameObject)Instantiate(Resources.Load("Prefabs/Particles/BonusTimeParticles1"));
+				GameObject tTimeParticle = (GameObject)Instantiate(Resources.Load("Prefabs/Particles/BonusTimeParticles1"));
 				// At 80% of width and 85% of height, 5 units in front of the camera; on 1280x720
 				// that is pixel (1024, 612).
-				Vector3 tRectTransformPosition = new Vector3(0.8f*Screen.width, 0.85f*Screen.height , 5.0f);
-				pTempTime.transform.position = Camera.main.ScreenToWorldPoint(tRectTransformPosition);
-				m_pParticleList.Add(pTempTime);
+				Vector3 tTimeBonusPosition = new Vector3(0.8f*Screen.width, 0.85f*Screen.height , 5.0f);
+				tTimeParticle.transform.position = Camera.main.ScreenToWorldPoint(tTimeBonusPosition);
+				m_pParticleList.Add(tTimeParticle);
 			}
 			break;
 		}
 		case EParticleType.EParticleType_BonusB:
 		{
 			tDestructionColor = new Color(0.13725491f, 0.7294118f, 1.0f);
-			GameObject pTemp1 = (GameObject)Instantiate(Resources.Load("Prefabs/Particles/BonusParticles2"));
-			pTemp1.transform.position = tPosition;
-			m_pParticleList.Add(pTemp1);
+			GameObject tParticle = (GameObject)Instantiate(Resources.Load("Prefabs/Particles/BonusParticles2"));
+			tParticle.transform.position = tPosition;
+			m_pParticleList.Add(tParticle);
 			if(m_bSpawnTimeBonus){
-				GameObject pTempTime = (GameObject)Instantiate(Resources.Load("Prefabs/Particles/BonusTimeParticles2"));
-				Vector3 tRectTransformTimePosition = new Vector3(0.8f*Screen.width, 0.85f*Screen.height , 5.0f);
-				pTempTime.transform.position = Camera.main.ScreenToWorldPoint(tRectTransformTimePosition);
-				m_pParticleList.Add(pTempTime);
+				GameObject tTimeParticle = (GameObject)Instantiate(Resources.Load("Prefabs/Particles/BonusTimeParticles2"));
+				Vector3 tTimeBonusPosition = new Vector3(0.8f*Screen.width, 0.85f*Screen.height , 5.0f);
+				tTimeParticle.transform.position = Camera.main.ScreenToWorldPoint(tTimeBonusPosition);
+				m_pParticleList.Add(tTimeParticle);
 			}
 			break;
 		}
@@ -98,11 +98,11 @@ public class ParticleManager : MonoBehaviour {
 			break;
 		}
 			
-		GameObject pTempDestruction = (GameObject)Instantiate(Resources.Load("Prefabs/Particles/DestructionParticles"));
-		pTempDestruction.transform.position = tPosition;
+		GameObject tDestructionParticle = (GameObject)Instantiate(Resources.Load("Prefabs/Particles/DestructionParticles"));
+		tDestructionParticle.transform.position = tPosition;
 		// The tint is set on the fresh instance only, so the prefab itself keeps its colour.
-		pTempDestruction.GetComponent<ParticleSystem>().startColor = tDestructionColor;
-		m_pParticleList.Add(pTempDestruction);
+		tDestructionParticle.GetComponent<ParticleSystem>().startColor = tDestructionColor;
+		m_pParticleList.Add(tDestructionParticle);
 
 	}
 }

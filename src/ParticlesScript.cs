@@ -2,13 +2,13 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Counts down m_ftimer and flags m_bDestroy; the owning ParticleManager does the destroying.
+/// Counts down m_fTimer and flags m_bDestroy; the owning ParticleManager does the destroying.
 /// </summary>
 public class ParticlesScript : MonoBehaviour {
 	public enum EParticleType {EParticleType_Perfect, EParticleType_Bad};
 	
 	public bool m_bDestroy = false;
-	public float m_ftimer = 0.5f; //duration
+	public float m_fTimer = 0.5f; //duration
 
 	// Update is called once per frame
 	void Update () {
@@ -19,8 +19,8 @@ public class ParticlesScript : MonoBehaviour {
 	
 	IEnumerator TimerDestruction()
 	{
-		m_ftimer -= Time.deltaTime;
-		if( m_ftimer <= 0.0f ) {
+		m_fTimer -= Time.deltaTime;
+		if( m_fTimer <= 0.0f ) {
 			m_bDestroy = true;
 		}
 

@@ -12,7 +12,7 @@ public class PopUpScore : MonoBehaviour {
 	
 	private Rect m_tValidateRect;
 	
-	private TouchScreenKeyboard tsk;
+	private TouchScreenKeyboard m_tKeyboard;
 
 	// Use this for initialization
 	void Start () {
@@ -40,7 +40,7 @@ public class PopUpScore : MonoBehaviour {
 
 		// Edit the name of the score
 		if(Input.touchCount >= 1 && Input.GetTouch(0).phase == TouchPhase.Ended && m_tNameRect.Contains( tCurrentTouch )){
-			tsk = TouchScreenKeyboard.Open(s_sScoreName, TouchScreenKeyboardType.Default, false, false, false, false, "Nom");
+			m_tKeyboard = TouchScreenKeyboard.Open(s_sScoreName, TouchScreenKeyboardType.Default, false, false, false, false, "Nom");
 		}
 
 		// Validate button
@@ -57,10 +57,10 @@ public class PopUpScore : MonoBehaviour {
 	}
 
 	void OnGUI(){
-		if(tsk == null)
+		if(m_tKeyboard == null)
 			return;
 		// Keeps the first 10 characters: "ABCDEFGHIJKL" becomes "ABCDEFGHIJ".
-		s_sScoreName = checkSizeTextField(tsk.text, 10);
+		s_sScoreName = checkSizeTextField(m_tKeyboard.text, 10);
 		m_tNameText.GetComponent<GUIText>().text = s_sScoreName;
 	}
 

@@ -104,14 +104,14 @@ public class ScoresManager
 		}
 		else
 		{
-			string[] pTemporaryArray = File.ReadAllLines(sFinalDatapath, Encoding.UTF8);
+			string[] pLines = File.ReadAllLines(sFinalDatapath, Encoding.UTF8);
 			for(int iCurrentLine = 0 ; iCurrentLine < 5 ; ++ iCurrentLine)
 			{
 				// Files with fewer than five lines are padded with placeholder names and zero
 				// scores.
-				if(iCurrentLine < pTemporaryArray.Length)
+				if(iCurrentLine < pLines.Length)
 				{
-					string sCurrentLine = pTemporaryArray[iCurrentLine];
+					string sCurrentLine = pLines[iCurrentLine];
 					// The score follows the last ';', so a name may hold ';' too.
 					int iSeparator = sCurrentLine.LastIndexOf(';');
 					s_tScoreTable[iCurrentLine].m_sName = sCurrentLine.Substring(0, iSeparator);
@@ -186,10 +186,10 @@ public class ScoresManager
 	private static void ReorderScores()
 	{
 		TScoreStruct[] pOrderedArray = new TScoreStruct[5];
-		IList<TScoreStruct> tTempList = new List<TScoreStruct>();
+		IList<TScoreStruct> tRemainingScores = new List<TScoreStruct>();
 		for(int iCounter = 0 ; iCounter < 5 ; ++ iCounter)
 		{
-			tTempList.Add(s_tScoreTable[iCounter]);
+			tRemainingScores.Add(s_tScoreTable[iCounter]);
 		}
 		
 		// Selection sort: each pass takes the largest remaining entry and removes it, so five
@@ -200,7 +200,7 @@ public class ScoresManager
 			int iCurrentTestIndex = 0;
 			TScoreStruct tMaxScore = new TScoreStruct();
 			
-			foreach(TScoreStruct tCurrentScorestruct in tTempList)
+			foreach(TScoreStruct tCurrentScorestruct in tRemainingScores)
 			{
 				// Uses the struct's > operator; an entry that never beats a default struct leaves
 				// index 0, taking the first remaining item.
@@ -213,8 +213,8 @@ public class ScoresManager
 				++ iCurrentTestIndex;
 			}
 			
-			pOrderedArray[iCounter] = tTempList[iMaxIndex];
-			tTempList.RemoveAt(iMaxIndex);
+			pOrderedArray[iCounter] = tRemainingScores[iMaxIndex];
+			tRemainingScores.RemoveAt(iMaxIndex);
 		}
 		
 		for(int iCounter = 0 ; iCounter < 5 ; ++ iCounter)

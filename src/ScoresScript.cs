@@ -11,65 +11,65 @@ public class ScoresScript : MonoBehaviour
 		m_tCamBkgManager = GameObject.Find ("CameraBackgroundManager");
 
 		// Set the background color and score text
-		m_tScoreText = GameObject.Find ("GameModeText");
+		m_tGameModeText = GameObject.Find ("GameModeText");
 		switch (GameManager.s_eSetGameMode) 
 		{
 		case GameManager.EGameMode.EGameMode_Arcade:
-			m_tScoreText.GetComponent<GUIText>().text = "Arcade";
+			m_tGameModeText.GetComponent<GUIText>().text = "Arcade";
 			string szColor0 = "e84c3d";
 			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor0, SendMessageOptions.DontRequireReceiver);
 			break;
 			
 		case GameManager.EGameMode.EGameMode_InExtremis:
-			m_tScoreText.GetComponent<GUIText>().text = "In Extremis";
+			m_tGameModeText.GetComponent<GUIText>().text = "In Extremis";
 			string szColor1 = "8f44ad";
 			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor1, SendMessageOptions.DontRequireReceiver);
 			break;
 			
 		case GameManager.EGameMode.EGameMode_Relax:
-			m_tScoreText.GetComponent<GUIText>().text = "Relax";
+			m_tGameModeText.GetComponent<GUIText>().text = "Relax";
 			string szColor2 = "2c97dd";
 			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor2, SendMessageOptions.DontRequireReceiver);
 			break;
 			
 		case GameManager.EGameMode.EGameMode_TimeAttack:
-			m_tScoreText.GetComponent<GUIText>().text = "Time Attack";
+			m_tGameModeText.GetComponent<GUIText>().text = "Time Attack";
 			string szColor3 = "1bbc9b";
 			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor3, SendMessageOptions.DontRequireReceiver);
 			break;
 			
 		case GameManager.EGameMode.EGameMode_GravityInvert:
-			m_tScoreText.GetComponent<GUIText>().text = "Gravity Invert";
+			m_tGameModeText.GetComponent<GUIText>().text = "Gravity Invert";
 			string szColor4 = "34495e";
 			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor4, SendMessageOptions.DontRequireReceiver);
 			break;
 
 		case GameManager.EGameMode.EGameMode_ArcadeHard:
-			m_tScoreText.GetComponent<GUIText>().text = "Arcade +";
+			m_tGameModeText.GetComponent<GUIText>().text = "Arcade +";
 			string szColor5 = "e84c3d";
 			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor5, SendMessageOptions.DontRequireReceiver);
 			break;
 
 		case GameManager.EGameMode.EGameMode_InExtremisHard:
-			m_tScoreText.GetComponent<GUIText>().text = "In Extremis +";
+			m_tGameModeText.GetComponent<GUIText>().text = "In Extremis +";
 			string szColor6 = "8f44ad";
 			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor6, SendMessageOptions.DontRequireReceiver);
 			break;
 			
 		case GameManager.EGameMode.EGameMode_RelaxHard:
-			m_tScoreText.GetComponent<GUIText>().text = "Relax +";
+			m_tGameModeText.GetComponent<GUIText>().text = "Relax +";
 			string szColor7 = "2c97dd";
 			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor7, SendMessageOptions.DontRequireReceiver);
 			break;
 			
 		case GameManager.EGameMode.EGameMode_TimeAttackHard:
-			m_tScoreText.GetComponent<GUIText>().text = "Time Attack +";
+			m_tGameModeText.GetComponent<GUIText>().text = "Time Attack +";
 			string szColor8 = "1bbc9b";
 			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor8, SendMessageOptions.DontRequireReceiver);
 			break;
 			
 		case GameManager.EGameMode.EGameMode_GravityInvertHard:
-			m_tScoreText.GetComponent<GUIText>().text = "Gravity Invert +";
+			m_tGameModeText.GetComponent<GUIText>().text = "Gravity Invert +";
 			string szColor9 = "34495e";
 			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor9, SendMessageOptions.DontRequireReceiver);
 			break;
@@ -122,8 +122,8 @@ public class ScoresScript : MonoBehaviour
 	{
 		for(int iIndex = 0; iIndex < 5; iIndex++)
 		{
-			Transform pChildGameObjects = m_tScoreTableGameObjects[iIndex].transform;
-			foreach(Transform child in pChildGameObjects)
+			Transform tScoreRow = m_tScoreTableGameObjects[iIndex].transform;
+			foreach(Transform child in tScoreRow)
 			{
 				if(child.name == "NameTemplate")
 					child.GetComponent<GUIText>().text = ScoresManager.GetScoreName (iIndex);
@@ -133,7 +133,7 @@ public class ScoresScript : MonoBehaviour
 		}
 	}
 
-	private GameObject m_tScoreText;
+	private GameObject m_tGameModeText;
 	private GameObject m_tCamBkgManager;
 
 	private GameObject[] m_tScoreTableGameObjects = new GameObject[5];

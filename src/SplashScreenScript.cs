@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Loads MainMenu after fTimeToWait seconds.
+/// Loads MainMenu after m_fTimeToWait seconds.
 /// </summary>
 public class SplashScreenScript : MonoBehaviour 
 {
@@ -13,10 +13,10 @@ public class SplashScreenScript : MonoBehaviour
 	
 	IEnumerator WaitAndGoTo()
 	{
-		yield return new WaitForSeconds(fTimeToWait);
+		yield return new WaitForSeconds(m_fTimeToWait);
 		
 		Application.LoadLevel("MainMenu");
 	}
 
-	public float fTimeToWait = 2.0f;
+	public float m_fTimeToWait = 2.0f;
 }

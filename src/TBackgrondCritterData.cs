@@ -20,11 +20,11 @@ public class TBackgrondCritterData
 	/// <summary>
 	/// True if any assigned index appears in the given list.
 	/// </summary>
-	public bool ContainsIndex(List<int> iIndexesToCheck)
+	public bool ContainsIndex(List<int> tIndexesToCheck)
 	{
 		foreach(int assignedIndex in m_tAssignedIndexes)
 		{
-			foreach(int checkIndex in iIndexesToCheck)
+			foreach(int checkIndex in tIndexesToCheck)
 			{
 				if(assignedIndex == checkIndex)
 					return true;

@@ -13,7 +13,7 @@ public class XmlParser
 	public string m_sPopupText;
 	public string m_sCLUFText;
 	public string m_sCreditsText;
-	public bool parsingFinished;
+	public bool m_bParsingFinished;
 	
 	/// <summary>
 	/// <constructor>Initialize the parser and call the parsing method.</constructor>
@@ -40,10 +40,10 @@ public class XmlParser
 	/// </summary>
 	private void InitializeParser()
 	{
-		TextAsset pXmlLocalizationFile = (TextAsset)Resources.Load("Data/Localization");
-		if(pXmlLocalizationFile != null)
+		TextAsset tXmlLocalizationFile = (TextAsset)Resources.Load("Data/Localization");
+		if(tXmlLocalizationFile != null)
 		{
-			XmlTextReader tXmlReader = new XmlTextReader(new StringReader(pXmlLocalizationFile.text));
+			XmlTextReader tXmlReader = new XmlTextReader(new StringReader(tXmlLocalizationFile.text));
 			// No resolver means external entities and DTDs are not fetched while reading.
 			tXmlReader.XmlResolver = null;
 			bool bHasFoundCorrectLocalizationKey = false;
@@ -88,10 +88,10 @@ public class XmlParser
 				else if(tXmlReader.Name == "Credits")
 				{
 					// Credits must be the last text in a language block: reading stops here, and
-					// parsingFinished is set only when it is found.
+					// m_bParsingFinished is set only when it is found.
 					m_sCreditsText = tXmlReader.ReadElementContentAsString();
 					m_sCreditsText = TrimAllLines(m_sCreditsText);
-					parsingFinished = true;
+					m_bParsingFinished = true;
 					return;
 				}
 			}
@@ -135,13 +135,13 @@ public class XmlParser
 		{
 			if(sLine != null)
 			{
-				string sTrinmmedText = sLine.Trim();
+				string sTrimmedText = sLine.Trim();
 				// Once the first non-empty line is found, later blank lines are kept as empty
 				// lines.
-				if(bHasFoundfirstPopulatedLine || !StringIsOnlyWhiteSpaces(sTrinmmedText))
+				if(bHasFoundfirstPopulatedLine || !StringIsOnlyWhiteSpaces(sTrimmedText))
 				{
 					bHasFoundfirstPopulatedLine = true;
-					sTextToBuild += sTrinmmedText + "\n";
+					sTextToBuild += sTrimmedText + "\n";
 				}
 			}
 		}
