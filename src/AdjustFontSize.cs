@@ -11,7 +11,7 @@ public class AdjustFontSize : MonoBehaviour
 	/// Evaluated once at class load, so a later change of screen height is not picked up; at 960
 	/// pixels high the ratio is 2.
 	/// </summary>
-	public static float s_fFontRatio = (float)Screen.height/480.0f;
+	public static float s_fFontRatio = Screen.height/480.0f;
 	
 	// get the fonts
 	void Start()

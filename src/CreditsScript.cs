@@ -23,8 +23,7 @@ public class CreditsScript : MonoBehaviour
 		// Touche back du tel
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
-			GameObject buttonBack = GameObject.Find("Button_Back");
-			buttonBack.SendMessage("ButtonAction", SendMessageOptions.DontRequireReceiver);
+			GameObject.Find("Button_Back").SendMessage("ButtonAction", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 

@@ -28,7 +28,7 @@ public class DataManager
 	{
 		// On a 480 by 800 screen the ratio is 0.6, so a vertical unit is 0.075 against a
 		// horizontal 0.125.
-		s_fScreenRatio = (float)Screen.width/(float)Screen.height;
+		s_fScreenRatio = (float)Screen.width/Screen.height;
 		
 		// One eighth of the width matches the 8 horizontal units.
 		s_fHorizontalUnit = 0.125f;

@@ -137,9 +137,7 @@ public class GameMode : MonoBehaviour
 
 
         // Runs every frame, paused or not, so the score label stays current.
-        GameObject tScoreLabel = GameObject.Find("ScoreText");
-
-        tScoreLabel.GetComponent<GUIText>().text = ("Score : " + GameManager.GetScore());
+        GameObject.Find("ScoreText").GetComponent<GUIText>().text = ("Score : " + GameManager.GetScore());
 	}
 
     /// <summary>
@@ -274,8 +272,6 @@ public class GameMode : MonoBehaviour
         {
             bDeleteCritter = false;
 
-            int iIndexToRemove = 0;
-
             for(int i = 0; i < m_tBkgCritterData.Count; ++i)
             {
                 if(m_tBkgCritterData[i].m_bDeleteMe)
@@ -290,9 +286,7 @@ public class GameMode : MonoBehaviour
                         m_pCrittersArray[iIndexAssigned] = 0;
                     }
 
-                    iIndexToRemove = i;
-
-                    m_tBkgCritterData.RemoveAt(iIndexToRemove);
+                    m_tBkgCritterData.RemoveAt(i);
                     break;
                 }
             }
@@ -641,8 +635,6 @@ public class GameMode : MonoBehaviour
     {
         int iNearestCritterIndex = 0;
 
-        int iCount = 0;
-
         // The start values are outside the screen range, so any piece on screen replaces them.
         float fNearestYPos = 10.0f;
         // The nearest piece is the lowest when falling and the highest when rising. With an empty
@@ -668,7 +660,7 @@ public class GameMode : MonoBehaviour
                     if (yPos < fNearestYPos)
                     {
                         fNearestYPos = yPos;
-                        iNearestCritterIndex = iCount;
+                        iNearestCritterIndex = i;
                     }
                 }
 
@@ -677,14 +669,12 @@ public class GameMode : MonoBehaviour
                     if (yPos > fNearestYPos)
                     {
                         fNearestYPos = yPos;
-                        iNearestCritterIndex = iCount;
+                        iNearestCritterIndex = i;
                     }
                 }
 
                 
             }
-
-            iCount += 1;
         }
 
         return iNearestCritterIndex;

@@ -251,14 +251,13 @@ public class GameModeChoiceScript : MonoBehaviour {
 		// Touche back du tel
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
-			GameObject buttonBack = GameObject.Find("Button_Back");
-			buttonBack.SendMessage("ButtonAction", SendMessageOptions.DontRequireReceiver);
+			GameObject.Find("Button_Back").SendMessage("ButtonAction", SendMessageOptions.DontRequireReceiver);
 		}
 
 		// MAC ONLY
 		if(Input.GetMouseButtonDown(0))
 		{
-			m_tInitialTouch = (Vector2)Input.mousePosition;
+			m_tInitialTouch = Input.mousePosition;
 			m_tPreviousMousePosition = m_tInitialTouch;
 			m_iMoveIndex = 0;
 		}
@@ -268,13 +267,13 @@ public class GameModeChoiceScript : MonoBehaviour {
 
 			// Drag left moves to the next panel and drag right to the previous; under the margin
 			// the swipe is cancelled.
-			if(m_tInitialTouch.x > ((Vector2)Input.mousePosition).x + m_fTouchMargin * Screen.width)
+			if(m_tInitialTouch.x > Input.mousePosition.x + m_fTouchMargin * Screen.width)
 			{	
 				m_bIsMoving = true;
 				m_iMoveIndex = 1;
 
 			}
-			else if(m_tInitialTouch.x < ((Vector2)Input.mousePosition).x - m_fTouchMargin * Screen.width)
+			else if(m_tInitialTouch.x < Input.mousePosition.x - m_fTouchMargin * Screen.width)
 			{
 				m_bIsMoving = true;
 				m_iMoveIndex = -1;
@@ -288,7 +287,7 @@ public class GameModeChoiceScript : MonoBehaviour {
 			// The panel follows the finger one for one while dragging.
 			m_tPanel.x += (Input.mousePosition).x - m_tPreviousMousePosition.x; 
 
-			m_tPreviousMousePosition = (Vector2)Input.mousePosition;
+			m_tPreviousMousePosition = Input.mousePosition;
 
 			
 		}

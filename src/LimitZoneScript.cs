@@ -29,8 +29,7 @@ public class LimitZoneScript : MonoBehaviour {
 		// every 0.1 s.
 		float fScale = (Mathf.Cos(m_fTimeSpan * Mathf.PI / m_fCycle)+1.0f)/2.0f;
 		// X and Z keep their scale.
-		Vector3 tScale = new Vector3(transform.localScale.x, m_fOriginalScaleY * (1f+(fScale*m_fMaxYScaleOver)), transform.localScale.z);
-		transform.localScale = tScale;
+		transform.localScale = new Vector3(transform.localScale.x, m_fOriginalScaleY * (1f+(fScale*m_fMaxYScaleOver)), transform.localScale.z);
 
 
 		yield return null;

@@ -73,8 +73,7 @@ public class ParticleManager : MonoBehaviour {
 				GameObject tTimeParticle = (GameObject)Instantiate(Resources.Load("Prefabs/Particles/BonusTimeParticles1"));
 				// At 80% of width and 85% of height, 5 units in front of the camera; on 1280x720
 				// that is pixel (1024, 612).
-				Vector3 tTimeBonusPosition = new Vector3(0.8f*Screen.width, 0.85f*Screen.height , 5.0f);
-				tTimeParticle.transform.position = Camera.main.ScreenToWorldPoint(tTimeBonusPosition);
+				tTimeParticle.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(0.8f*Screen.width, 0.85f*Screen.height , 5.0f));
 				m_pParticleList.Add(tTimeParticle);
 			}
 			break;
@@ -87,8 +86,7 @@ public class ParticleManager : MonoBehaviour {
 			m_pParticleList.Add(tParticle);
 			if(m_bSpawnTimeBonus){
 				GameObject tTimeParticle = (GameObject)Instantiate(Resources.Load("Prefabs/Particles/BonusTimeParticles2"));
-				Vector3 tTimeBonusPosition = new Vector3(0.8f*Screen.width, 0.85f*Screen.height , 5.0f);
-				tTimeParticle.transform.position = Camera.main.ScreenToWorldPoint(tTimeBonusPosition);
+				tTimeParticle.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(0.8f*Screen.width, 0.85f*Screen.height , 5.0f));
 				m_pParticleList.Add(tTimeParticle);
 			}
 			break;

@@ -17,8 +17,7 @@ public class PopUpScore : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		m_tNameText = GameObject.Find("NameText");
-		GameObject m_tNameZone = GameObject.Find("NameZone");
-		m_tNameRect = m_tNameZone.GetComponent<GUITexture>().GetScreenRect();
+		m_tNameRect = GameObject.Find("NameZone").GetComponent<GUITexture>().GetScreenRect();
 
 		// An empty stored name, on first run too, falls back to the default text and is saved.
 		s_sScoreName = PlayerPrefs.GetString("sLastUsedName");

@@ -16,62 +16,52 @@ public class ScoresScript : MonoBehaviour
 		{
 		case GameManager.EGameMode.EGameMode_Arcade:
 			m_tGameModeText.GetComponent<GUIText>().text = "Arcade";
-			string szColor0 = "e84c3d";
-			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor0, SendMessageOptions.DontRequireReceiver);
+			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", "e84c3d", SendMessageOptions.DontRequireReceiver);
 			break;
 			
 		case GameManager.EGameMode.EGameMode_InExtremis:
 			m_tGameModeText.GetComponent<GUIText>().text = "In Extremis";
-			string szColor1 = "8f44ad";
-			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor1, SendMessageOptions.DontRequireReceiver);
+			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", "8f44ad", SendMessageOptions.DontRequireReceiver);
 			break;
 			
 		case GameManager.EGameMode.EGameMode_Relax:
 			m_tGameModeText.GetComponent<GUIText>().text = "Relax";
-			string szColor2 = "2c97dd";
-			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor2, SendMessageOptions.DontRequireReceiver);
+			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", "2c97dd", SendMessageOptions.DontRequireReceiver);
 			break;
 			
 		case GameManager.EGameMode.EGameMode_TimeAttack:
 			m_tGameModeText.GetComponent<GUIText>().text = "Time Attack";
-			string szColor3 = "1bbc9b";
-			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor3, SendMessageOptions.DontRequireReceiver);
+			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", "1bbc9b", SendMessageOptions.DontRequireReceiver);
 			break;
 			
 		case GameManager.EGameMode.EGameMode_GravityInvert:
 			m_tGameModeText.GetComponent<GUIText>().text = "Gravity Invert";
-			string szColor4 = "34495e";
-			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor4, SendMessageOptions.DontRequireReceiver);
+			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", "34495e", SendMessageOptions.DontRequireReceiver);
 			break;
 
 		case GameManager.EGameMode.EGameMode_ArcadeHard:
 			m_tGameModeText.GetComponent<GUIText>().text = "Arcade +";
-			string szColor5 = "e84c3d";
-			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor5, SendMessageOptions.DontRequireReceiver);
+			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", "e84c3d", SendMessageOptions.DontRequireReceiver);
 			break;
 
 		case GameManager.EGameMode.EGameMode_InExtremisHard:
 			m_tGameModeText.GetComponent<GUIText>().text = "In Extremis +";
-			string szColor6 = "8f44ad";
-			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor6, SendMessageOptions.DontRequireReceiver);
+			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", "8f44ad", SendMessageOptions.DontRequireReceiver);
 			break;
 			
 		case GameManager.EGameMode.EGameMode_RelaxHard:
 			m_tGameModeText.GetComponent<GUIText>().text = "Relax +";
-			string szColor7 = "2c97dd";
-			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor7, SendMessageOptions.DontRequireReceiver);
+			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", "2c97dd", SendMessageOptions.DontRequireReceiver);
 			break;
 			
 		case GameManager.EGameMode.EGameMode_TimeAttackHard:
 			m_tGameModeText.GetComponent<GUIText>().text = "Time Attack +";
-			string szColor8 = "1bbc9b";
-			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor8, SendMessageOptions.DontRequireReceiver);
+			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", "1bbc9b", SendMessageOptions.DontRequireReceiver);
 			break;
 			
 		case GameManager.EGameMode.EGameMode_GravityInvertHard:
 			m_tGameModeText.GetComponent<GUIText>().text = "Gravity Invert +";
-			string szColor9 = "34495e";
-			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", szColor9, SendMessageOptions.DontRequireReceiver);
+			m_tCamBkgManager.SendMessage ("ChangeBackgroundColor", "34495e", SendMessageOptions.DontRequireReceiver);
 			break;
 
 		// An unknown mode only logs an error; the title and colour stay as set in the scene.

@@ -56,9 +56,7 @@ public class TBackgrondCritterData
 	/// </summary>
 	public void Translate(int iTranslation)
 	{
-		Vector3 tNewTranslate = new Vector3(0.0f, -iTranslation*DataManager.s_fVerticalUnit);
-		
-		m_tCritterGameObject.transform.Translate(tNewTranslate);
+		m_tCritterGameObject.transform.Translate(new Vector3(0.0f, -iTranslation*DataManager.s_fVerticalUnit));
 		for(int index=0; index<m_tAssignedIndexes.Count; index++)
 		{
 			m_tAssignedIndexes[index] = (int) m_tAssignedIndexes[index] - (iTranslation*DataManager.MAX_H_UNITS);

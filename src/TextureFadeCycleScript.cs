@@ -20,8 +20,7 @@ public class TextureFadeCycleScript : MonoBehaviour {
 		// Dividing by m_fCycle/2 gives one full cosine per cycle: alpha 1 at the start, 0 halfway,
 		// 1 again at the end.
 		float fAlpha = (Mathf.Cos(m_fTimeSpan * Mathf.PI / (m_fCycle / 2.0f))+1.0f)/ 2.0f;
-		Color tColor = new Color (0.5f,0.5f,0.5f,fAlpha);
-		GetComponent<GUITexture>().color = tColor;
+		GetComponent<GUITexture>().color = new Color (0.5f,0.5f,0.5f,fAlpha);
 		
 		
 		yield return null;
